@@ -81,7 +81,7 @@ INSERT INTO EventMain1914 (Date, OrderID, Image, TextT0) VALUES
 ('1914 - 09', 1, 0, 'The Battle of the Marne stops the German advance before Paris.');
 INSERT INTO Country_Source (CountryID, CountryN0, Policy, Popular, Money, LGDP, AGDP, IGDP, BGDP, AArmamentID, RArmamentID, FArmamentID, NArmamentID, SArmamentID, ColorR, ColorG, ColorB, Alliance, Dominions, Enemy1, Enemy2, EnemyRegion, Relation, CityNum, AAPower, RAPower, FAPower, NAPower, SAPower) VALUES
 (1, 'United Kingdom', 3, 57, 900000, 10, 10, 20, 20, 3, 9, 13, 20, 25, 60, 113, 242, 1, 0, 0, 0, 0, 1900, 13, 0, 0, 0, 0, 0),
-(2, 'France', 3, 66, 920000, 10, 10, 20, 20, 3, 10, 14, 18, 23, 100, 165, 8, 1, 0, 0, 0, 0, 1900, 14, 0, 0, 0, 0, 0),
+(2, 'France', 3, 66, 920000, 10, 10, 20, 20, 3, 10, 13, 18, 23, 100, 165, 8, 1, 0, 0, 0, 0, 1900, 14, 0, 0, 0, 0, 0),
 (3, 'Russian Empire', 3, 57, 945000, 10, 10, 20, 20, 5, 8, 13, 18, 23, 242, 109, 225, 1, 0, 0, 0, 0, 1900, 19, 0, 0, 0, 0, 0),
 (4, 'United States', 1, 58, 938000, 10, 10, 20, 20, 3, 8, 13, 18, 23, 41, 165, 144, 0, 0, 0, 0, 0, 1900, 16, 0, 0, 0, 0, 0),
 (5, 'Japan', 2, 66, 930000, 10, 10, 20, 20, 3, 8, 13, 18, 23, 242, 136, 12, 0, 0, 0, 0, 0, 1900, 8, 0, 0, 0, 0, 0),

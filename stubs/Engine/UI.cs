@@ -25,7 +25,7 @@ namespace UnityEngine.UI
 {
     using UnityEngine.Events;
 
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = new Color(1, 1, 1, 1);
     }
@@ -46,15 +46,28 @@ namespace UnityEngine.UI
         public Texture texture;
     }
 
-    public class Button : Behaviour
+    public class Button : MonoBehaviour
     {
         public UnityEvent onClick = new UnityEvent();
     }
 
-    public class Toggle : Behaviour
+    // Toggles of one group: turning one on turns the others off.
+    public class ToggleGroup : MonoBehaviour
+    {
+        public readonly List<Toggle> toggles = new List<Toggle>();
+    }
+
+    public class Toggle : MonoBehaviour
     {
         bool on;
+        ToggleGroup toggleGroup;
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+
+        public ToggleGroup group
+        {
+            get => toggleGroup;
+            set { toggleGroup = value; value.toggles.Add(this); }
+        }
 
         public bool isOn
         {
@@ -63,6 +76,9 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                if (value && toggleGroup != null)
+                    foreach (Toggle other in toggleGroup.toggles)
+                        if (other != this) other.isOn = false;
                 onValueChanged.Invoke(value);
             }
         }
@@ -75,7 +91,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Behaviour
+    public class Slider : MonoBehaviour
     {
         float current, min, max = 1;
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
@@ -93,7 +109,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Dropdown : Behaviour
+    public class Dropdown : MonoBehaviour
     {
         public class OptionData
         {
