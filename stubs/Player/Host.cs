@@ -287,6 +287,7 @@ public class Host
                 case "buy": Buy(rest); break;
                 default: Call(line); break;
             }
+            Frame();
         }
         catch (Exception e) when (e is ArgumentException || e is FormatException || e is KeyNotFoundException)
         {
@@ -294,7 +295,6 @@ public class Host
             return;
         }
         catch (Exception e) { Error(e is TargetInvocationException t ? t.InnerException : e); }
-        Frame();
     }
 
     void Error(Exception e)
@@ -488,7 +488,7 @@ public class Host
         foreach (Component c in g.Components)
             switch (c)
             {
-                case Text t when t.text != "": parts.Add("\"" + t.text.Replace("\n", "\\n") + "\""); break;
+                case Text t when !string.IsNullOrEmpty(t.text): parts.Add("\"" + t.text.Replace("\n", "\\n") + "\""); break;
                 case TextMesh m when !string.IsNullOrEmpty(m.text): parts.Add("\"" + m.text.Replace("\n", " ") + "\""); break;
                 case Image i:
                     if (i.sprite != null) parts.Add("[" + i.sprite.name + "]");
