@@ -101,7 +101,8 @@ public class Host
         }
         foreach (var p in Section("parents")) ObjectAt(p.Key).transform.SetParent(ObjectAt((string)p.Value).transform, false);
         foreach (var t in Section("tags")) ObjectAt((string)t.Value).tag = t.Key;
-        foreach (string p in Strings("inactive")) ObjectAt(p).SetActive(false);
+        foreach (string p in Strings("inactive"))
+            foreach (GameObject g in Objects(p)) g.SetActive(false);
         foreach (var l in Section("listeners")) Listen(l.Key, (string)l.Value);
         if (Settle()) return;
         output.WriteLine("scene " + name);

@@ -1,0 +1,209 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules, branches and refusals the jobs rest on (France is country 2, Luxembourg country 32
+/// with its one city 211).
+/// </summary>
+public class RuleTests
+{
+    [Fact]
+    public void TextRulesReverseArabicAndPersianAndAbbreviateServices()
+    {
+        SYS sys = new GameObject().AddComponent<SYS>();
+        Assert.Equal("cba", sys.GetReversal(7, "abc"));
+        Assert.Equal("cba", sys.GetReversal(15, "abc"));
+        Assert.Equal("abc", sys.GetReversal(0, "abc"));
+        Assert.Equal(new[] { "A", "R", "F", "N", "S", "T", "" },
+            new[] { "Army", "Armor", "Fighter", "Warship", "Submarine", "Transport", "Cavalry" }.Select(sys.sGetSer));
+    }
+
+    [Fact]
+    public void GdpSharesMapToGrowthStepsAndUnlistedSharesGiveNothing()
+    {
+        int[] shares = { 0, 10, 20, 30, 40, 50 };
+        Assert.Equal(new[] { -1, 0, 1, 2, 3, 0 }, shares.Select(new GameObject().AddComponent<AIOperation>().GDPadd));
+        Assert.Equal(new[] { -1, 0, 1, 2, 3, 0 }, shares.Select(new GameObject().AddComponent<AIWar>().GDPadd));
+        Assert.Equal(new[] { "-1", "+0", "+1", "+2", "+3", "" }, shares.Select(new GameObject().AddComponent<GUIPolicy>().RatioConvertToAdd));
+    }
+
+    [Fact]
+    public void ACountryThatLosesItsLastCityToThePlayerIsRemoved()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("UPDATE Map_Mode0 SET Army = 1, Armor = 0, Fighter = 0, Warship = 0, Submarine = 0 WHERE CityID = 211");
+            s.Run("click A1", "click 211", "GUIArmyAct.ExeClick");
+            Assert.Equal("The city is taken!", s.S<GOR>().text_msg.text);
+            Assert.Equal(2, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
+            Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode0 WHERE CountryID = 32"));
+        }
+    }
+
+    [Fact]
+    public void ACountryThatLosesItsLastCityInTheAiTurnIsRemoved()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("UPDATE Country_Mode0 SET Policy = 5, Enemy1 = 211 WHERE CountryID = 10; UPDATE Map_Mode0 SET Army = 0, Armor = 0, Fighter = 0, Warship = 0, Submarine = 0, Recruit = 0 WHERE CityID = 211");
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.Equal(10, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
+            Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode0 WHERE CountryID = 32"));
+        }
+    }
+
+    [Fact]
+    public void GameIsLostWithoutThePlayersCountryAndWonWhenOnlyAlliesAreLeft()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("DELETE FROM Country_Mode0 WHERE CountryID = 2");
+            s.Run("AIOperation.Operation");
+            Assert.True(s.S<GOR>().ui_gameOver.activeSelf);
+            Assert.False(s.S<GOR>().ui_msgPolicyInfo.activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("PlayerCountryID0", -1));
+        }
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("DELETE FROM Country_Mode0 WHERE Alliance != 1");
+            s.Run("AIOperation.Operation");
+            Assert.True(s.S<GOR>().ui_gameWin.activeSelf);
+            Assert.False(s.S<GOR>().ui_gameOver.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void IncomeStopsAtTheMoneyCapGrowthAtAThousandAndTroopsAreClamped()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("UPDATE Country_Mode0 SET Money = 1000000000 WHERE CountryID = 2; UPDATE Map_Mode0 SET Industry = 1000 WHERE CityID = 20; UPDATE Map_Mode0 SET Industry = 999, Army = -5 WHERE CityID = 14");
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.Equal(1000000000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
+            Assert.Equal(1000, s.Long("SELECT Industry FROM Map_Mode0 WHERE CityID = 20"));
+            Assert.Equal(1000, s.Long("SELECT Industry FROM Map_Mode0 WHERE CityID = 14"));
+            Assert.Equal(0, s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 14"));
+        }
+    }
+
+    [Fact]
+    public void DoubleClicksOutOfRangeTooCloseOrOffTheArmysTerrainAreRefused()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            GOR gor = s.S<GOR>();
+            s.Run("click A1", "dblclick 8728.7 6506.75");
+            Assert.Equal("Out of range.", gor.text_msg.text);
+            Assert.False(gor.btn_actEditDBlclickTrue.activeSelf);
+            s.Run("dblclick 8440 6530");
+            Assert.Equal("Too close to a city or an army.", gor.text_msg.text);
+            Assert.False(gor.btn_actEditDBlclickTrue.activeSelf);
+            s.Run("MAP.ActEditQuit", "click 19", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.CityArmyMoveRangeRaderShow", "dblclick 7930 6501.7");
+            Assert.Equal("Land troops cannot go there.", gor.text_msg.text);
+            Assert.False(gor.btn_actEditDBlclickTrue.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void EnemyArmiesOutOfRangeAndAlliedArmiesCannotBeAttacked()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Run("click A1", "click A5");
+            Assert.Equal("Out of range.", s.S<GOR>().text_msg.text);
+            Assert.Equal(0, s.S<GOR>().iArmyActType);
+            s.Sql("UPDATE MapArmy_Mode0 SET x_axis = 8470, y_axis = 6560 WHERE ID = 7");
+            s.Run("MAP.ActEditQuit", "MAP.ReBuildMap", "click A1", "click A7");
+            Assert.Equal(0, s.S<GOR>().iArmyActType);
+            Assert.False(s.S<GOR>().btn_actEditClickTrue.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TransportsCarrySeveralWeaponsAndKeepTheCargo()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            long army = s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 20"), armor = s.Long("SELECT Armor FROM Map_Mode0 WHERE CityID = 20");
+            s.Run("click 20", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 1",
+                "set GUIMapBuild.slider_TransportArmamet[0] 500", "set GUIMapBuild.slider_TransportArmamet[1] 100");
+            Assert.Equal("Total：600", s.S<GUIMapBuild>().text_TransportTotalNumber.text);
+            s.Run("GUIMapBuild.CityArmyTransportRangeRaderShow", "dblclick 8400 6480", "GUIArmyAct.ExeDblclick");
+            Assert.Equal(1, s.Long("SELECT count(*) FROM MapArmy_Mode0 WHERE ArmamentID = 26 AND Number = 600 AND TID0 = 3 AND TNum0 = 500 AND TID1 = 10 AND TNum1 = 100"));
+            Assert.Equal(army - 500, s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 20"));
+            Assert.Equal(armor - 100, s.Long("SELECT Armor FROM Map_Mode0 WHERE CityID = 20"));
+        }
+    }
+
+    [Fact]
+    public void ChosenCountriesThatDrawNoCityGetTheFallbackCities()
+    {
+        using (var s = new Session(0))
+        {
+            s.Run("IniStart.NewGame 1");
+            s.Run("set IniStart.dropdown_country " + s.Index(s.S<IniStart>().dropdown_country, "Luxembourg"), "IniStart.NewData");
+            Assert.Equal(32, s.Long("SELECT CountryID FROM Map_Mode1 WHERE CityID = 271"));
+        }
+        using (var s = new Session(120))
+        {
+            IniStart ini = s.S<IniStart>();
+            s.Run("IniStart.NewGame 3");
+            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
+                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame");
+            Assert.Equal(19, s.Long("SELECT CountryID FROM Map_Mode3 WHERE CityID = 97"));
+        }
+    }
+
+    [Fact]
+    public void HotSeatTurnsPassFromSeatToSeatThenToTheAi()
+    {
+        using (var s = new Session())
+        {
+            IniStart ini = s.S<IniStart>();
+            s.Run("IniStart.NewGame 3");
+            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
+                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame", "AIOperation.Operation");
+            Assert.Equal(10, s.S<GOR>().iPlayerCountryID[0]);
+            Assert.Equal("German Empire", s.S<IniMain>().text_hotSeatPlayerCountryName.text);
+            s.Run("AIOperation.Operation");
+            Assert.Equal(19, s.S<GOR>().iPlayerCountryID[0]);
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.Equal(2, s.S<GOR>().iPlayerCountryID[0]);
+            Assert.Equal("1914-02-01", s.Scalar("SELECT Date FROM System WHERE ModeID = 3"));
+        }
+    }
+
+    [Fact]
+    public void TheWeeklyAdRemovalRunsOutAfterSevenDays()
+    {
+        using (var s = new Session())
+        {
+            PlayerPrefs.SetInt("ADStatus", 2);
+            PlayerPrefs.SetString("ADBuyeDateTime", DateTime.Now.AddDays(-2).ToString());
+            s.Restart();
+            Assert.True(s.S<IniStart>().ui_ADBuyedWeek.activeSelf);
+            Assert.Equal(2, PlayerPrefs.GetInt("ADStatus", 0));
+            PlayerPrefs.SetString("ADBuyeDateTime", DateTime.Now.AddDays(-8).ToString());
+            s.Restart();
+            Assert.False(s.S<IniStart>().ui_ADBuyedWeek.activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("ADStatus", 2));
+        }
+    }
+
+    [Fact]
+    public void TheMonthAdvancesAcrossTheYearAndAdsComeInTheirMonths()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("UPDATE System SET Date = '1914-12-01' WHERE ModeID = 0");
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.Equal("1915-01-01", s.Scalar("SELECT Date FROM System WHERE ModeID = 0"));
+            Assert.Equal("1915 - 01", s.S<GOR>().text_playerDate.text);
+            Assert.True(s.S<GOR>().goRewardedADBtn.activeSelf);
+            s.Sql("UPDATE System SET Date = '1915-03-01' WHERE ModeID = 0");
+            Assert.Contains("> ad video Finished", s.Run("AIOperation.Operation", "wait 30"));
+        }
+    }
+}
