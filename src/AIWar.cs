@@ -443,7 +443,7 @@ public class AIWar : MonoBehaviour
 										GOR.ISE.DBCN (" DELETE FROM MapArmy_update Where CountryID =" + ECouID);
 										if(GOR.iGameMode==3){
 											for(int i=1;i<GOR.CFR.iPlayerHSNumber+1;i++){
-												if(GOR.iPlayerCountryID[i]==GOR.iSelectCountryID){
+												if(GOR.iPlayerCountryID[i]==ECouID){
 													GOR.iPlayerCountryID[0]=0;
 													GOR.iPlayerCountryID[i]=0;
 													PlayerPrefs.SetInt("PlayerCountryID"+i,0);

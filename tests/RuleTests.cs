@@ -55,6 +55,27 @@ public class RuleTests
     }
 
     [Fact]
+    public void AHotSeatCountryThatLosesItsLastCityInTheAiTurnLeavesItsSeat()
+    {
+        using (var s = new Session())
+        {
+            IniStart ini = s.S<IniStart>();
+            s.Run("IniStart.NewGame 3");
+            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
+                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame");
+            long ai = s.Long("SELECT min(CountryID) FROM Country_Mode3 WHERE CountryID NOT IN (2, 10, 19)");
+            long city = s.Long("SELECT min(CityID) FROM Map_Mode3 WHERE CountryID = 19");
+            s.Sql("UPDATE Map_Mode3 SET CountryID = " + ai + " WHERE CountryID = 19 AND CityID != " + city +
+                "; UPDATE Map_Mode3 SET Army = 0, Armor = 0, Fighter = 0, Warship = 0, Submarine = 0, Recruit = 0 WHERE CityID = " + city +
+                "; UPDATE Country_Mode3 SET Policy = 5, Enemy1 = " + city + " WHERE CountryID = " + ai +
+                "; INSERT INTO MapArmy_Mode3 (x_axis, y_axis, CountryID, CityID, ArmamentID, Number, Action) SELECT x_axis + 10, y_axis + 10, " + ai + ", CityID, 1, 1000, 0 FROM Map_Mode3 WHERE CityID = " + city);
+            s.Run("AIOperation.Operation", "AIOperation.Operation", "AIOperation.Operation", "wait 30");
+            Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode3 WHERE CountryID = 19"));
+            Assert.Equal(0, PlayerPrefs.GetInt("PlayerCountryID3", -1));
+        }
+    }
+
+    [Fact]
     public void GameIsLostWithoutThePlayersCountryAndWonWhenOnlyAlliesAreLeft()
     {
         using (var s = new Session().Campaign("France"))
