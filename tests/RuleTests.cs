@@ -59,10 +59,7 @@ public class RuleTests
     {
         using (var s = new Session())
         {
-            IniStart ini = s.S<IniStart>();
-            s.Run("IniStart.NewGame 3");
-            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
-                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame");
+            s.HotSeat("France", "German Empire", "Serbia");
             long ai = s.Long("SELECT min(CountryID) FROM Country_Mode3 WHERE CountryID NOT IN (2, 10, 19)");
             long city = s.Long("SELECT min(CityID) FROM Map_Mode3 WHERE CountryID = 19");
             s.Sql("UPDATE Map_Mode3 SET CountryID = " + ai + " WHERE CountryID = 19 AND CityID != " + city +
@@ -169,10 +166,7 @@ public class RuleTests
         }
         using (var s = new Session(120))
         {
-            IniStart ini = s.S<IniStart>();
-            s.Run("IniStart.NewGame 3");
-            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
-                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame");
+            s.HotSeat("France", "German Empire", "Serbia");
             Assert.Equal(19, s.Long("SELECT CountryID FROM Map_Mode3 WHERE CityID = 97"));
         }
     }
@@ -182,10 +176,7 @@ public class RuleTests
     {
         using (var s = new Session())
         {
-            IniStart ini = s.S<IniStart>();
-            s.Run("IniStart.NewGame 3");
-            s.Run("set IniStart.dropdown_countryHS[0] " + s.Index(ini.dropdown_countryHS[0], "France"), "set IniStart.dropdown_countryHS[1] " + s.Index(ini.dropdown_countryHS[1], "German Empire"),
-                "set IniStart.dropdown_countryHS[2] " + s.Index(ini.dropdown_countryHS[2], "Serbia"), "IniStart.NewHotSeatGame", "AIOperation.Operation");
+            s.HotSeat("France", "German Empire", "Serbia").Run("AIOperation.Operation");
             Assert.Equal(10, s.S<GOR>().iPlayerCountryID[0]);
             Assert.Equal("German Empire", s.S<IniMain>().text_hotSeatPlayerCountryName.text);
             s.Run("AIOperation.Operation");

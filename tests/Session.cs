@@ -47,6 +47,17 @@ public sealed class Session : IDisposable
         return this;
     }
 
+    // A three-player game on one device (mode 3) with these countries in seats 1 to 3.
+    public Session HotSeat(params string[] countries)
+    {
+        Run("IniStart.NewGame 3");
+        for (int i = 0; i < 3; i++)
+            Run("set IniStart.dropdown_countryHS[" + i + "] " + Index(S<IniStart>().dropdown_countryHS[i], countries[i]));
+        Run("IniStart.NewHotSeatGame");
+        Assert.True(Host.Scene == "Main", output.ToString());
+        return this;
+    }
+
     public object Scalar(string sql)
     {
         using (var db = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Data9.db")))
