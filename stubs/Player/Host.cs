@@ -14,7 +14,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public class Host
 {
@@ -219,20 +218,15 @@ public class Host
     object Head(string head)
     {
         if (objects.TryGetValue(head, out GameObject o)) return o;
-        int dot = head.IndexOf('.');
-        if (dot < 0 || !scripts.TryGetValue(head.Substring(0, dot), out MonoBehaviour mb)) throw new ArgumentException("unknown object " + head);
-        string field = head.Substring(dot + 1);
-        int bracket = field.IndexOf('[');
-        FieldInfo f = mb.GetType().GetField(bracket < 0 ? field : field.Substring(0, bracket), Any) ?? throw new ArgumentException("unknown field " + head);
-        object v = f.GetValue(mb);
-        if (bracket >= 0) v = ((IList)v)[int.Parse(field.Substring(bracket + 1).TrimEnd(']'))];
-        return v;
+        var (owner, f, i) = Slot(head);
+        object v = f.GetValue(owner);
+        return i < 0 ? v : ((IList)v)[i];
     }
 
     (object owner, FieldInfo field, int index) Slot(string path)
     {
         int dot = path.IndexOf('.');
-        MonoBehaviour mb = scripts[path.Substring(0, dot)];
+        if (dot < 0 || !scripts.TryGetValue(path.Substring(0, dot), out MonoBehaviour mb)) throw new ArgumentException("unknown object " + path);
         string field = path.Substring(dot + 1);
         int bracket = field.IndexOf('[');
         FieldInfo f = mb.GetType().GetField(bracket < 0 ? field : field.Substring(0, bracket), Any) ?? throw new ArgumentException("unknown field " + path);
