@@ -144,9 +144,13 @@ public class JobTests
     {
         using (var s = new Session())
         {
+            Assert.False(s.S<IAPConfig>().ui_BuyError.activeSelf);
+            s.Run("IAPConfig.CloseADPermanent", "IAPConfig.CloseADAWeek", "IAPConfig.ConchUnion");
+            Assert.False(s.S<IniStart>().ui_ADBuyedPermanent1.activeSelf || s.S<IniStart>().ui_ADBuyedWeek.activeSelf || s.S<IniStart>().ui_ConchStatus.activeSelf);
             s.Run("buy Close AD A Week");
+            Assert.True(s.S<IAPConfig>().ui_BuyError.activeSelf);
             Assert.Equal("Purchase failure", s.S<IAPConfig>().text_BuyError.text);
-            Assert.Equal(0, PlayerPrefs.GetInt("ADStatus", 0));
+            Assert.DoesNotContain("Status", File.ReadAllText(Path.Combine(s.Dir, "PlayerPrefs.txt")));
             UnityEngine.Purchasing.Billing.PayNextPurchase();
             s.Run("buy Conch Union");
             Assert.Equal(1, PlayerPrefs.GetInt("ConchStatus", 0));

@@ -280,7 +280,7 @@ public class Host
                 case "dblclick": DoubleClick(rest); break;
                 case "drag": Drag(rest); break;
                 case "buy": Buy(rest); break;
-                default: Call(line); break;
+                default: Call(line, true); break;
             }
             Frame();
         }
@@ -298,10 +298,13 @@ public class Host
         output.WriteLine("error " + e.GetType().Name + ": " + e.Message + where);
     }
 
-    // A button's or an animation event's call: "Type.Method [arg]".
-    void Call(string line)
+    // A button's or an animation event's call: "Type.Method [arg]". A purchase-complete listener is
+    // the store's alone: the user can't call it.
+    void Call(string line, bool byUser = false)
     {
         string[] words = line.Split(new[] { ' ' }, 2);
+        if (byUser && settings["purchases"]?["complete"]?.Children<JProperty>().Any(p => (string)p.Value == words[0]) == true)
+            throw new ArgumentException(words[0] + " is called only by the store's answer to a paid purchase");
         int dot = words[0].IndexOf('.');
         if (dot < 0 || !scripts.TryGetValue(words[0].Substring(0, dot), out MonoBehaviour mb)) throw new ArgumentException("unknown command " + words[0]);
         int argc = words.Length > 1 ? 1 : 0;
@@ -389,7 +392,12 @@ public class Host
     {
         JObject purchases = (JObject)settings["purchases"] ?? throw new ArgumentException("nothing is sold in this scene");
         string complete = (string)purchases["complete"]?[productId ?? ""] ?? throw new ArgumentException("unknown product " + productId);
-        string[] call = (Billing.Purchase(productId) ? complete : (string)purchases["failed"]).Split('.');
+        if (!Billing.Purchase(productId))
+        {
+            foreach (string failed in purchases["failed"].ToObject<string[]>()) Call(failed);
+            return;
+        }
+        string[] call = complete.Split('.');
         MonoBehaviour mb = scripts[call[0]];
         MethodInfo m = mb.GetType().GetMethod(call[1], Any);
         m.Invoke(mb, m.GetParameters().Length == 1 ? new object[] { new Product(productId) } : null);
