@@ -29,6 +29,12 @@ public class JobTests
             Assert.Equal(4, s.S<IniStart>().dropdown_gameMusic.value);
             Assert.Equal("1914-05-01", s.Scalar("SELECT Date FROM System WHERE ModeID = 0"));
         }
+        using (var s = new Session(lang: "sv_SE.UTF-8"))
+        {
+            Assert.Equal("Swedish", s.S<IniStart>().text_debug.text);
+            Assert.Equal(0, PlayerPrefs.GetInt("Language", 555));
+            Assert.Equal("English", I2.Loc.SetLanguage.CurrentLanguage);
+        }
     }
 
     [Fact]

@@ -81,6 +81,14 @@ namespace UnityEngine
             ["nl"] = SystemLanguage.Dutch, ["el"] = SystemLanguage.Greek, ["cs"] = SystemLanguage.Czech,
             ["bg"] = SystemLanguage.Bulgarian, ["sk"] = SystemLanguage.Slovak, ["hu"] = SystemLanguage.Hungarian,
             ["zh_cn"] = SystemLanguage.ChineseSimplified, ["zh_tw"] = SystemLanguage.ChineseTraditional, ["zh"] = SystemLanguage.Chinese,
+            ["af"] = SystemLanguage.Afrikaans, ["eu"] = SystemLanguage.Basque, ["be"] = SystemLanguage.Belarusian,
+            ["ca"] = SystemLanguage.Catalan, ["da"] = SystemLanguage.Danish, ["et"] = SystemLanguage.Estonian,
+            ["fo"] = SystemLanguage.Faroese, ["fi"] = SystemLanguage.Finnish, ["he"] = SystemLanguage.Hebrew,
+            ["is"] = SystemLanguage.Icelandic, ["lv"] = SystemLanguage.Latvian, ["lt"] = SystemLanguage.Lithuanian,
+            ["nb"] = SystemLanguage.Norwegian, ["nn"] = SystemLanguage.Norwegian, ["no"] = SystemLanguage.Norwegian,
+            ["ro"] = SystemLanguage.Romanian, ["sh"] = SystemLanguage.SerboCroatian, ["sr"] = SystemLanguage.SerboCroatian,
+            ["hr"] = SystemLanguage.SerboCroatian, ["bs"] = SystemLanguage.SerboCroatian, ["sl"] = SystemLanguage.Slovenian,
+            ["sv"] = SystemLanguage.Swedish, ["uk"] = SystemLanguage.Ukrainian,
         };
 
         // The device language, from LANG (fr_FR is French); unset, C or POSIX is English.
