@@ -368,7 +368,10 @@ public class JobTests
         {
             GUIArmament a = s.S<GUIArmament>();
             long money = s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2");
-            s.Run("GUIArmament.IniData", "GUIArmament.SelectArmamaentData 2", "GUIArmament.SelectArmamaentUPData", "GUIArmament.ArmamentUpgrade", "GUIMsgSelect.ButtonTrue");
+            s.Run("GUIArmament.IniData", "GUIArmament.SelectArmamaentData 2");
+            Assert.Equal(new[] { s.Float("SELECT Power FROM Armament WHERE ID = 13"), s.Float("SELECT Defense FROM Armament WHERE ID = 13") },
+                a.sliderArmamentInfo.Select(b => b.value));
+            s.Run("GUIArmament.SelectArmamaentUPData", "GUIArmament.ArmamentUpgrade", "GUIMsgSelect.ButtonTrue");
             Assert.Equal(14, s.Long("SELECT FArmamentID FROM Country_Mode0 WHERE CountryID = 2"));
             Assert.Equal(money - a.iUPMoney, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
             s.Run("GUIArmament.SelectArmamaentData 0", "GUIArmament.ShowArmamaentBuy", "click GUIArmament.goPanelArmament[2]/#0/4");

@@ -85,6 +85,13 @@ public class Host
         foreach (var o in Section("options"))
             foreach (GameObject g in Objects(o.Key))
                 g.GetComponent<Dropdown>().options = o.Value.ToObject<string[]>().Select(x => new Dropdown.OptionData(x)).ToList();
+        foreach (var r in Section("ranges"))
+            foreach (GameObject g in Objects(r.Key))
+            {
+                Slider slider = g.GetComponent<Slider>();
+                slider.minValue = (float)r.Value[0];
+                slider.maxValue = (float)r.Value[1];
+            }
         foreach (var p in Section("polygons"))
             ObjectAt(p.Key).GetComponent<PolygonCollider2D>().points = p.Value.ToObject<float[][]>().Select(v => new Vector2(v[0], v[1])).ToArray();
         foreach (var t in Section("textures"))
