@@ -304,12 +304,14 @@ public class JobTests
     {
         using (var s = new Session().Campaign("France"))
         {
+            s.Run("click A1");
+            Assert.True(s.S<GOR>().ui_actEdit.activeSelf && s.S<GOR>().sp_rangeRader.activeSelf);
+            s.Run("MAP.ActEditQuit");
+            Assert.Equal(0, s.S<GOR>().iMapMode);
+            Assert.False(s.S<GOR>().ui_actEdit.activeSelf || s.S<GOR>().sp_rangeRader.activeSelf);
             s.Run("click A1", "GUIArmyAct.AmryStandby");
             Assert.Equal(1, s.Long("SELECT Action FROM MapArmy_Mode0 WHERE ID = 1"));
             Assert.Null(Marker("A1"));
-            s.Run("click 20", "click A3", "MAP.ActEditQuit");
-            Assert.Equal(0, s.S<GOR>().iMapMode);
-            Assert.False(s.S<GOR>().ui_actEdit.activeSelf);
         }
     }
 
@@ -489,13 +491,19 @@ public class JobTests
     {
         using (var s = new Session().Campaign("France"))
         {
+            s.Sql("UPDATE System SET Date = '1914-05-01' WHERE ModeID = 0");
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.True(s.S<GOR>().goRewardedADBtn.activeSelf);
             long money = s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2");
-            s.Run("ADUnity.ShowRewardedADBtn");
+            Assert.Contains("> ad rewarded video rewarded", s.Run("ADUnity.ShowRewardedADBtn"));
             Assert.Equal(money + 15000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
             Assert.True(s.S<GUITextGroup>().goTextPanelAD[1].activeSelf);
-            s.S<ADUnity>().iBtnADTpye = 12;
+            Assert.False(s.S<GOR>().goRewardedADBtn.activeSelf);
+            s.Sql("UPDATE System SET Date = '1914-12-01' WHERE ModeID = 0");
+            s.Run("AIOperation.Operation", "wait 30");
+            money = s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2");
             Assert.Contains("> ad rewardedVideo Finished", s.Run("ADUnity.ShowRewardedADBtn"));
-            Assert.Equal(money + 30000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
+            Assert.Equal(money + 15000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
         }
     }
 

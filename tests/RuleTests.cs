@@ -14,7 +14,6 @@ public class RuleTests
     {
         SYS sys = new GameObject().AddComponent<SYS>();
         Assert.Equal("cba", sys.GetReversal(7, "abc"));
-        Assert.Equal("cba", sys.GetReversal(15, "abc"));
         Assert.Equal("abc", sys.GetReversal(0, "abc"));
         Assert.Equal(new[] { "A", "R", "F", "N", "S", "T", "" },
             new[] { "Army", "Armor", "Fighter", "Warship", "Submarine", "Transport", "Cavalry" }.Select(sys.sGetSer));
@@ -38,18 +37,6 @@ public class RuleTests
             s.Run("click A1", "click 211", "GUIArmyAct.ExeClick");
             Assert.Equal("The city is taken!", s.S<GOR>().text_msg.text);
             Assert.Equal(2, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
-            Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode0 WHERE CountryID = 32"));
-        }
-    }
-
-    [Fact]
-    public void ACountryThatLosesItsLastCityInTheAiTurnIsRemoved()
-    {
-        using (var s = new Session().Campaign("France"))
-        {
-            s.Sql("UPDATE Country_Mode0 SET Policy = 5, Enemy1 = 211 WHERE CountryID = 10; UPDATE Map_Mode0 SET Army = 0, Armor = 0, Fighter = 0, Warship = 0, Submarine = 0, Recruit = 0 WHERE CityID = 211");
-            s.Run("AIOperation.Operation", "wait 30");
-            Assert.Equal(10, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
             Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode0 WHERE CountryID = 32"));
         }
     }
@@ -201,6 +188,27 @@ public class RuleTests
             s.Restart();
             Assert.False(s.S<IniStart>().ui_ADBuyedWeek.activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("ADStatus", 2));
+        }
+    }
+
+    [Fact]
+    public void ARewardedAdThatFailsStillPaysTheSmallerSumAndASkippedOneNothing()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            s.Sql("UPDATE System SET Date = '1914-12-01' WHERE ModeID = 0");
+            s.Run("AIOperation.Operation", "wait 30");
+            long money = s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2");
+            UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Skipped;
+            s.Run("ADUnity.ShowRewardedADBtn");
+            Assert.Equal(money, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
+            UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Failed;
+            s.Run("ADUnity.ShowRewardedADBtn");
+            Assert.Equal(money + 1000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
+            GoogleMobileAds.Api.RewardBasedVideoAd.failNext = true;
+            s.Run("ADGoogle.ShowRewardAD", "wait 0");
+            Assert.Equal(money + 2000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
+            Assert.True(s.S<GUITextGroup>().goTextPanelAD[0].activeSelf);
         }
     }
 

@@ -39,18 +39,11 @@ namespace GoogleMobileAds.Api
 {
     using UnityEngine;
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class AdRequest
     {
@@ -104,8 +97,8 @@ namespace GoogleMobileAds.Api
             PlayerReport.Add("ad rewarded video " + (fail ? "failed" : "rewarded"));
             Time.Schedule(0, () =>
             {
-                if (fail) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no fill" });
-                else OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+                if (fail) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+                else OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }

@@ -17,5 +17,5 @@ namespace I2.Loc
 
 namespace TMPro
 {
-    public class TextMeshProUGUI : UnityEngine.UI.Text { }
+    public class TextMeshProUGUI { }
 }

@@ -63,6 +63,5 @@ namespace UnityEngine
         public static void InitState(int seed) { generator = new System.Random(seed); }
         // The maximum is excluded, as in Unity.
         public static int Range(int min, int max) => min >= max ? min : generator.Next(min, max);
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }
 }

@@ -177,14 +177,12 @@ namespace UnityEngine
 
     public class WWW
     {
-        public readonly string url;
         public readonly byte[] bytes;
         public bool isDone => true;
 
         // A jar: URL names a file inside the packaged game, which lies at <dataPath>/assets here.
         public WWW(string url)
         {
-            this.url = url;
             string path = url.StartsWith("jar:file://") ? url.Substring("jar:file://".Length).Replace("!/", "/") : url;
             bytes = File.ReadAllBytes(path);
         }
