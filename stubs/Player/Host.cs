@@ -287,7 +287,11 @@ public class Host
                 case "dblclick": DoubleClick(rest); break;
                 case "drag": Drag(rest); break;
                 case "buy": Buy(rest); break;
-                default: Call(line, true); break;
+                default: // a purchase-complete listener is the store's alone
+                    if (settings["purchases"]?["complete"]?.Children<JProperty>().Any(p => (string)p.Value == words[0]) == true)
+                        throw new ArgumentException(words[0] + " is called only by the store's answer to a paid purchase");
+                    Call(line);
+                    break;
             }
             Frame();
         }
@@ -305,13 +309,10 @@ public class Host
         output.WriteLine("error " + e.GetType().Name + ": " + e.Message + where);
     }
 
-    // A button's or an animation event's call: "Type.Method [arg]". A purchase-complete listener is
-    // the store's alone: the user can't call it.
-    void Call(string line, bool byUser = false)
+    // A button's or an animation event's call: "Type.Method [arg]".
+    void Call(string line)
     {
         string[] words = line.Split(new[] { ' ' }, 2);
-        if (byUser && settings["purchases"]?["complete"]?.Children<JProperty>().Any(p => (string)p.Value == words[0]) == true)
-            throw new ArgumentException(words[0] + " is called only by the store's answer to a paid purchase");
         int dot = words[0].IndexOf('.');
         if (dot < 0 || !scripts.TryGetValue(words[0].Substring(0, dot), out MonoBehaviour mb)) throw new ArgumentException("unknown command " + words[0]);
         int argc = words.Length > 1 ? 1 : 0;
