@@ -90,7 +90,8 @@ public class ADGoogle : MonoBehaviour {
         GOR.IniMain.IniDataPlay();
     }
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args) {
-        // Loads the next video as soon as this one closes.
+        // Loads the next video as soon as this one closes; a failure of that reload pays nothing.
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
         RequestRewardBasedVideo();
     }
 }

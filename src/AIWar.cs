@@ -243,6 +243,7 @@ public class AIWar : MonoBehaviour
 				// so a new target is searched for.
 				if(CouID == iTestCountryID || (CAlliance!=0 && CAlliance==iTestAlliance)){
 					Enemy1=0;
+					Enemy2=0;
 				}
 			}
 
@@ -254,10 +255,10 @@ public class AIWar : MonoBehaviour
 				// SECity stays 0 when nothing qualifies, which leaves the country idle this turn.
 				GOR.ISE.DBCR2 ("SELECT CityID,x_axis,y_axis FROM Map_update where CountryID= " + CouID);
 				SECity = 0;
+				float iz = 16500;
 				while (GOR.ISE.dbReader2.Read ()) {
 					float iax = GOR.ISE.dbReader2.GetFloat (GOR.ISE.dbReader2.GetOrdinal ("x_axis"));
 					float iay = GOR.ISE.dbReader2.GetFloat (GOR.ISE.dbReader2.GetOrdinal ("y_axis")); 
-					float iz = 16500;
 					Vector3 ai = new Vector3 (iax, iay, 0);
 					//檢查敵國境內/非同盟/非領地/非同個父母的其他城市
 					if(CouEnemyRegion==0){
@@ -430,7 +431,7 @@ public class AIWar : MonoBehaviour
 							if (pubVariety_BA != 0) {
 								if (pubVariety_BA >= iCA) {
 									//占領城市＋兵隊
-									GOR.ISE.DBCN ("UPDATE Map_update SET Alliance="+MyAlliance+",Capital=0,CountryID = " + CouID + ",Army = 0,Fighter = 0,Warship = 0,Submarine=0,Recruit=1,Concentrate=0 Where CityID = " + Enemy1);
+									GOR.ISE.DBCN ("UPDATE Map_update SET Alliance="+MyAlliance+",Capital=0,CountryID = " + CouID + ",Army = 0,Armor = 0,Fighter = 0,Warship = 0,Submarine=0,Recruit=1,Concentrate=0 Where CityID = " + Enemy1);
 									if (GOR.iGameMode != 2) {
 										GOR.POL.poolSituationItemyName [ipool].text = GOR.POL.poolSituationItemyName [ipool].text +","+ GOR.SYS.GetReversal (GOR.iL, GOR.LangSystem.TakeOver[GOR.iL]);
 									}
@@ -452,10 +453,11 @@ public class AIWar : MonoBehaviour
 											}
 										}
 									}
+									long iSurvivor = pubVariety_AA >= ArmyNumber ? 0 : ArmyNumber - (long)pubVariety_AA;
 									if(AS=="Transport"){
-										GOR.ISE.DBCN ("UPDATE Map_update SET "+bAS+" = "+bAS+" +" + ArmyNumber + " Where CityID = "+Enemy1);
+										GOR.ISE.DBCN ("UPDATE Map_update SET "+bAS+" = "+bAS+" +" + iSurvivor + " Where CityID = "+Enemy1);
 									}else{
-										GOR.ISE.DBCN ("UPDATE Map_update SET "+AS+" = "+AS+" +" + ArmyNumber + " Where CityID = "+Enemy1);							
+										GOR.ISE.DBCN ("UPDATE Map_update SET "+AS+" = "+AS+" +" + iSurvivor + " Where CityID = "+Enemy1);							
 									}
 									GOR.ISE.DBCN (" DELETE FROM MapArmy_update Where ID =" + DTID);
 									//Enemy1刪除
@@ -582,7 +584,7 @@ public class AIWar : MonoBehaviour
 							if (System.Math.Round (GOR.mapTopographic.GetPixel (vmX, vmY).b) == 1) {//山區
 								GOR.ISE.DBCN("INSERT INTO MapArmy_update (x_axis,y_axis,CountryID,CityID,ArmamentID,Number,Action,TID0,TNum0) VALUES ("+va+","+vb+","+CouID+","+dbCityID+",27,"+(long)(iArmor * 0.5)+",0 ,"+ArmamentID[1]+","+(long)(iArmor * 0.5)+")");
 							}else{
-								GOR.ISE.DBCN("INSERT INTO MapArmy_update (x_axis,y_axis,CountryID,CityID,ArmamentID,Number,Action) VALUES ("+(nX + Random.Range (-45, 45))+","+(nY + Random.Range (-45, 45))+","+CouID+","+dbCityID+","+ArmamentID[1]+","+(long)(iArmor * 0.5)+",0 )");
+								GOR.ISE.DBCN("INSERT INTO MapArmy_update (x_axis,y_axis,CountryID,CityID,ArmamentID,Number,Action) VALUES ("+va+","+vb+","+CouID+","+dbCityID+","+ArmamentID[1]+","+(long)(iArmor * 0.5)+",0 )");
 							}
 							GOR.ISE.DBCN("UPDATE Map_update SET Armor="+ (long)(iArmor * 0.5) +" Where  CityID = "+dbCityID);
 						}
@@ -638,28 +640,28 @@ public class AIWar : MonoBehaviour
 					while(GOR.ISE.dbReader3.Read()){
 						int iCityID = GOR.ISE.dbReader3.GetInt16(GOR.ISE.dbReader3.GetOrdinal("CityID"));			
 						iArmy = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Army"));
-						if (iArmy > 0 || iArmy < 100000000) {
+						if (iArmy > 0 && iArmy < 100000000) {
 							GOR.ISE.DBCN ("UPDATE Map_update SET Army = Army+" + (long)(iArmy * 0.25) + " Where  CityID = " + dbCityID);
 							GOR.ISE.DBCN ("UPDATE Map_update SET Army = Army-" + (long)(iArmy * 0.25) + " Where  CityID = " + iCityID);
 						}
 						iArmor = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Armor"));
-						if (iArmor > 0 || iArmor < 10000000) {
+						if (iArmor > 0 && iArmor < 10000000) {
 							GOR.ISE.DBCN ("UPDATE Map_update SET Armor = Armor+" + (long)(iArmor * 0.35) + " Where  CityID = " + dbCityID);
 							GOR.ISE.DBCN ("UPDATE Map_update SET Armor = Armor-" + (long)(iArmor * 0.35) + " Where  CityID = " + iCityID);
 						}
 						iFighter = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Fighter"));
-						if (iFighter > 0 || iFighter < 10000000) {
+						if (iFighter > 0 && iFighter < 10000000) {
 							GOR.ISE.DBCN ("UPDATE Map_update SET Fighter = Fighter+" + (long)(iFighter * 0.8) + " Where  CityID = " + dbCityID);
 							GOR.ISE.DBCN ("UPDATE Map_update SET Fighter = Fighter-" + (long)(iFighter * 0.8) + " Where  CityID = " + iCityID);
 						}
 						if (iMPlace == 2) {
 							iWarship = GOR.ISE.dbReader3.GetInt32 (GOR.ISE.dbReader3.GetOrdinal ("Warship"));
-							if (iWarship > 0 || iWarship < 1000000) {
+							if (iWarship > 0 && iWarship < 1000000) {
 								GOR.ISE.DBCN ("UPDATE Map_update SET Warship = Warship+" + (long)(iWarship * 0.5) + " Where  CityID = " + dbCityID);
 								GOR.ISE.DBCN ("UPDATE Map_update SET Warship = Warship-" + (long)(iWarship * 0.5) + " Where  CityID = " + iCityID);
 							}
 							iSubmarine = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Submarine"));
-							if (iSubmarine > 0 || iSubmarine < 1000000) {
+							if (iSubmarine > 0 && iSubmarine < 1000000) {
 								GOR.ISE.DBCN ("UPDATE Map_update SET Submarine = Submarine+" + (long)(iSubmarine * 0.5) + " Where  CityID = " + dbCityID);
 								GOR.ISE.DBCN ("UPDATE Map_update SET Submarine = Submarine-" + (long)(iSubmarine * 0.5) + " Where  CityID = " + iCityID);
 							}

@@ -250,8 +250,8 @@ public class EvenBuild : MonoBehaviour {
                 GOR.text_actEditClickTrue.text = GOR.SYS.GetReversal(GOR.iL, GOR.LangSystem.Garrisoned[GOR.iL]);
                 GOR.iArmyActType = 1;
             }
-            else if (iAlliance == 0
-                    || (iAlliance != iSelectAlliance && iDominions != GOR.iSelectCountryID && iSelectDominions != GOR.iPlayerCountryID[0]))
+            else if ((iAlliance == 0 || iAlliance != iSelectAlliance)
+                    && iDominions != GOR.iSelectCountryID && iSelectDominions != GOR.iPlayerCountryID[0])
             {
                 //允許攻擊
                 GOR.btn_actEditClickTrue.SetActive(true);

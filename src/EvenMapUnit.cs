@@ -43,6 +43,8 @@ public partial class EvenMapUnit : MonoBehaviour
 	{
 		if (Input.touchCount > 1)
 		{
+			// The press position follows the pinch, so a finger left on the map drags on from here.
+			this.ConvertMousePos(out this.vMouseDownPos);
 			this.t1 = Input.GetTouch(0);
 			this.t2 = Input.GetTouch(1);
 			// On the frame the second finger lands, only the baseline distance is recorded, so the

@@ -45,8 +45,8 @@ public class GUIAlliance : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lists alliances 1 to 8 that have at least one member, packed into the first free slot; a
-	/// sixth active alliance would run past the five slots.
+	/// Lists alliances 1 to 8 that have at least one member, packed into the first free slot, up
+	/// to the five slots.
 	/// </summary>
 	public void ShowAlliance()
 	{
@@ -57,7 +57,7 @@ public class GUIAlliance : MonoBehaviour
 		{
 			goAlliances[j].SetActive(false);
 		}
-		for(j=1;j<9;j++)
+		for(j=1;j<9 && i<5;j++)
 		{
 			GOR.ISE.DBCR("SELECT Alliance FROM Country_Mode"+GOR.iGameMode+" where Alliance="+j+" limit 1");
 			if(GOR.ISE.dbReader.Read())
@@ -262,9 +262,8 @@ public class GUIAlliance : MonoBehaviour
 			GOR.ArmamentID[3]=GOR.ISE.dbReader.GetInt16(GOR.ISE.dbReader.GetOrdinal("NArmamentID"));
 			GOR.ArmamentID[4]=GOR.ISE.dbReader.GetInt16(GOR.ISE.dbReader.GetOrdinal("SArmamentID"));
 			
-			// Starts at 1, so ArmamentID[0] is copied to the colony unchanged; only the four slots
-			// from 1 to 4 are downgraded.
-			for(i=1;i<5;i++)
+			// Every one of the five slots is downgraded.
+			for(i=0;i<5;i++)
 			{
 				int ArmamentPower=0;
 				int ArmamentManufacturerID=0;
@@ -276,10 +275,10 @@ public class GUIAlliance : MonoBehaviour
 					ArmamentManufacturerID=GOR.ISE.dbReader2.GetInt16(GOR.ISE.dbReader2.GetOrdinal("ManufacturerID"));
 				}
 
-				// Takes the first weapon of the same maker and service with lower power. With no
+				// Takes the strongest weapon of the same maker and service with lower power. With no
 				// lower entry, or when the current ID was not found (maker 0, power 0), the slot
 				// keeps the player's own weapon.
-				GOR.ISE.DBCR2("SELECT ID FROM Armament where  ManufacturerID="+ArmamentManufacturerID+" and Services='"+GOR.CFR.sArmsServicesName[i]+"' and Power<"+ArmamentPower+" limit 1");
+				GOR.ISE.DBCR2("SELECT ID FROM Armament where  ManufacturerID="+ArmamentManufacturerID+" and Services='"+GOR.CFR.sArmsServicesName[i]+"' and Power<"+ArmamentPower+" order by Power DESC limit 1");
 				if(GOR.ISE.dbReader2.Read())
 				{
 					GOR.ArmamentID[i]=GOR.ISE.dbReader2.GetInt16(GOR.ISE.dbReader2.GetOrdinal("ID"));

@@ -72,7 +72,7 @@ public void CountryListSelect(int x){
           sCountryN = dropdown_enemyRegion.captionText.text ; 
        }
        if(sCountryN != null){
-          sCountryN = sCountryN.Replace("'", "''");
+          sCountryN = GOR.SYS.GetReversal(GOR.iL,sCountryN).Replace("'", "''");
        }
     GOR.ISE.DBCR ("SELECT CountryID FROM  Country_Mode"+GOR.iGameMode+" where CountryN"+GOR.iL+"= '"+sCountryN+"'");
            if(GOR.ISE.dbReader.Read ()){
@@ -81,6 +81,7 @@ public void CountryListSelect(int x){
 		       iSelectCountryID = iCountryID;  
 		         GOR.ISE.DBCS ("SELECT EnemyRegion FROM Country_Mode"+GOR.iGameMode+" where CountryID="+iCountryID);
 		           int iEnemyRegion = Convert.ToInt16(GOR.ISE.sqlObj);
+		           iSelectEnemyID = iEnemyRegion;
 		             // Shows the dominion's current target, or a blank caption when it has none.
 		             if(iEnemyRegion != 0){
 		                GOR.ISE.DBCS ("SELECT CountryN"+GOR.iL+" FROM Country_Mode"+GOR.iGameMode+" where CountryID="+iEnemyRegion);

@@ -129,8 +129,8 @@ public class GUIGlobalMap : MonoBehaviour
 		} else {
 			int t = 0;
 			// Alliance ids 1 to 8 are checked in id order, not ranked by size. Only alliances that
-			// still have a member country fill a slot.
-			for (int i = 1; i < 9; i++) {
+			// still have a member country fill a slot, up to the five slots.
+			for (int i = 1; i < 9 && t < 5; i++) {
 				GOR.ISE.DBCR ("SELECT Alliance FROM Country_Mode" + GOR.iGameMode + " where Alliance=" + i + " limit 1");
 				if (GOR.ISE.dbReader.Read ()) {
 					GOR.ISE.DBCS ("SELECT Name" + GOR.iL + " FROM Alliance where ID=" + i);

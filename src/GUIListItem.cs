@@ -129,11 +129,14 @@ public class GUIListItem : MonoBehaviour
 		long ss_F = GetArmyDataCity ("Fighter", GOR.iPlayerCountryID [0]);
 		long ss_N = GetArmyDataCity ("Warship", GOR.iPlayerCountryID [0]);
 		long ss_S = GetArmyDataCity ("Submarine", GOR.iPlayerCountryID [0]);
-		long ss_M_A = GetArmyDataMap (GOR.ISE.dbReader ["AArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
-		long ss_M_R = GetArmyDataMap (GOR.ISE.dbReader ["RArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
-		long ss_M_F = GetArmyDataMap (GOR.ISE.dbReader ["FArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
-		long ss_M_N = GetArmyDataMap (GOR.ISE.dbReader ["NArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
-		long ss_M_S = GetArmyDataMap (GOR.ISE.dbReader ["SArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
+		// The player's map armies are counted by the player's own armament IDs.
+		GOR.ISE.DBCR2 ("SELECT * FROM Country_Mode" + GOR.iGameMode + " where CountryID=" + GOR.iPlayerCountryID [0]);
+		GOR.ISE.dbReader2.Read ();
+		long ss_M_A = GetArmyDataMap (GOR.ISE.dbReader2 ["AArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
+		long ss_M_R = GetArmyDataMap (GOR.ISE.dbReader2 ["RArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
+		long ss_M_F = GetArmyDataMap (GOR.ISE.dbReader2 ["FArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
+		long ss_M_N = GetArmyDataMap (GOR.ISE.dbReader2 ["NArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
+		long ss_M_S = GetArmyDataMap (GOR.ISE.dbReader2 ["SArmamentID"].ToString (), GOR.iPlayerCountryID [0]);
 		// Strength score weights army 1, armor 10, fighter 100, warship and submarine 1000, then
 		// scales by 0.00001 and rounds to 2 places. For example, 50000 army plus 2000 armor gives
 		// 70000, which becomes 0.7.
@@ -178,14 +181,14 @@ public class GUIListItem : MonoBehaviour
 			ss_F = GetArmyDataCity ("Fighter", ss_id);
 			ss_N = GetArmyDataCity ("Warship", ss_id);
 			ss_S = GetArmyDataCity ("Submarine", ss_id);
-			ss_M_A = GetArmyDataMap ("A", ss_id);
-			ss_M_R = GetArmyDataMap ("R", ss_id);
-			ss_M_F = GetArmyDataMap ("F", ss_id);
-			ss_M_N = GetArmyDataMap ("N", ss_id);
-			ss_M_S = GetArmyDataMap ("S", ss_id);
+			ss_M_A = GetArmyDataMap (GOR.ISE.dbReader ["AArmamentID"].ToString (), ss_id);
+			ss_M_R = GetArmyDataMap (GOR.ISE.dbReader ["RArmamentID"].ToString (), ss_id);
+			ss_M_F = GetArmyDataMap (GOR.ISE.dbReader ["FArmamentID"].ToString (), ss_id);
+			ss_M_N = GetArmyDataMap (GOR.ISE.dbReader ["NArmamentID"].ToString (), ss_id);
+			ss_M_S = GetArmyDataMap (GOR.ISE.dbReader ["SArmamentID"].ToString (), ss_id);
 			double ss_getSoldier = System.Math.Round ((ss_A + ss_M_A + (ss_R + ss_M_R) * 10 + (ss_F + ss_M_F) * 100 + (ss_N + ss_M_N) * 1000 + (ss_S + ss_M_S) * 1000) * 0.00001, 2);
 			GOR.POL.poolCountryInfoItemAI [poolRm].transform.GetChild (9).GetComponent<Text> ().text = System.Convert.ToString (ss_getSoldier);
-			// Country 72 always shows 1%, and its iAInviteSuccess entry is not written here.
+			// Country 72 always shows 1%, and its roll uses 1%.
 			if (ss_id != 72) {
 				// Chance is the player/target strength ratio rounded to 0.1, times 10; a ratio of
 				// 1.5 gives 15%. Anything above 20 becomes 20 plus the land bonus.
@@ -196,6 +199,7 @@ public class GUIListItem : MonoBehaviour
 				iAInviteSuccess [poolRm] = (int)ss_getLand;
 				GOR.POL.poolCountryInfoItemAI [poolRm].transform.GetChild (10).GetComponent<Text> ().text = ss_getLand + "%";
 			} else {
+				iAInviteSuccess [poolRm] = 1;
 				GOR.POL.poolCountryInfoItemAI [poolRm].transform.GetChild (10).GetComponent<Text> ().text = "1%";
 			}
 		}

@@ -423,8 +423,8 @@ public class GUIMapBuild : MonoBehaviour
                         img_TransportArmamet[i].sprite=img_armament[t].sprite;
                         text_TransportName[i].text=text_cityArmamentName[t].text;
                         text_TransportLevel[i].text=GOR.CFR.sArmsLevelSymbol[iCALevel[t]];                        
-                        // The row starts at the slider's maximum, which is the city's full count.
-                        iTransportNumber[i] = (int)slider_TransportArmamet[t].maxValue;
+                        // The row starts at the city's full count, which becomes the slider's maximum.
+                        iTransportNumber[i] = GOR.iCityArmysNum[t];
                         text_TransportNumber[i].text = GOR.SYS.GetReversal(GOR.iL, GOR.LangSystem.Number[GOR.iL]) + "：" + iTransportNumber[i];
                         
                         toggle_cityArmament[t].isOn = true;

@@ -276,7 +276,7 @@ public class GUIMilCommand : MonoBehaviour
 					GOR.ISE.DBCN("UPDATE Map_Mode"+GOR.iGameMode+" SET Concentrate=0 where Area = "+(a+1)+" and CountryID = "+GOR.iPlayerCountryID[0]);
 					// The city name is looked up in the whole table, not limited to this area or
 					// country; quotes are doubled so they are not read as SQL string delimiters.
-					GOR.ISE.DBCS("SELECT CityID FROM  Map_Mode"+GOR.iGameMode+"  where CityName"+GOR.iL+"='"+s.Replace("'","''")+"'");
+					GOR.ISE.DBCS("SELECT CityID FROM  Map_Mode"+GOR.iGameMode+"  where CityName"+GOR.iL+"='"+GOR.SYS.GetReversal(GOR.iL,s).Replace("'","''")+"'");
 					string ID=System.Convert.ToString(GOR.ISE.sqlObj);
 					GOR.ISE.DBCN("UPDATE Map_Mode"+GOR.iGameMode+" SET Concentrate=1 where CityID = "+ID);
 				}
@@ -324,7 +324,7 @@ public class GUIMilCommand : MonoBehaviour
 				else
 				{
 					GOR.ISE.DBCN("UPDATE Map_Mode"+GOR.iGameMode+" SET Concentrate=0 where Area = "+(a+1)+" and CountryID = "+GOR.iPlayerCountryID[0]);
-					GOR.ISE.DBCS("SELECT CityID FROM  Map_Mode"+GOR.iGameMode+"  where CityName"+GOR.iL+"='"+s.Replace("'","''")+"'");
+					GOR.ISE.DBCS("SELECT CityID FROM  Map_Mode"+GOR.iGameMode+"  where CityName"+GOR.iL+"='"+GOR.SYS.GetReversal(GOR.iL,s).Replace("'","''")+"'");
 					string ID=System.Convert.ToString(GOR.ISE.sqlObj);
 					GOR.ISE.DBCN("UPDATE Map_Mode"+GOR.iGameMode+" SET Concentrate=1 where CityID = "+ID);
 				}

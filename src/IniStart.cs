@@ -306,7 +306,7 @@ public class IniStart : MonoBehaviour {
 				iAllianceName=string.Empty;
 				iCountryID=ISE.dbReader.GetInt16(ISE.dbReader.GetOrdinal("PlayerCountryID"));
 				iPlayerAllianceCredit=ISE.dbReader.GetInt16(ISE.dbReader.GetOrdinal("PlayerAllianceCredit"));
-				if(iGameMode!=3)
+				if(k!=3)
 				{
 					iGameModeCountryID[k]=iCountryID;
 					this.iPlayerAllianceCredit[k]=iPlayerAllianceCredit;
@@ -391,7 +391,7 @@ public class IniStart : MonoBehaviour {
 		if(text_LoadGameMode[m].text!="None")
 		{
 			PlayerPrefs.SetInt("GameMode",m);
-			if(iGameMode!=3)
+			if(m!=3)
 			{
 				PlayerPrefs.SetInt("PlayerCountryID0",iGameModeCountryID[m]);
 				PlayerPrefs.SetInt("PlayerCredit0",iPlayerAllianceCredit[m]);

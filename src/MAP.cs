@@ -529,10 +529,9 @@ public class MAP : MonoBehaviour {
             ReBuildMap();
             ActEditQuit();
         }
-        else
+        else if (iCCityPosID != 1000)
         {
-            // Past the lowest ID it restarts from 1000. If the player owns no city below 1000 this
-            // recursion never ends.
+            // Past the lowest ID it restarts once from 1000; a player with no city stays put.
             iCCityPosID = 1000;
             CCityPosPlayer();
         }

@@ -113,6 +113,11 @@ public class JobTests
             s.Run("IniStart.LoadGame 0");
             Assert.Equal("Main", s.Host.Scene);
             Assert.Equal(2, s.S<GOR>().iPlayerCountryID[0]);
+            // After a random map as Serbia, a look at the hot-seat menu leaves slot 0 France's.
+            s.Run("SYS.LoadMenu 1", "IniStart.NewGame 1");
+            s.Run("set IniStart.dropdown_country " + s.Index(s.S<IniStart>().dropdown_country, "Serbia"), "IniStart.NewData");
+            s.Run("SYS.LoadMenu 1", "IniStart.NewGame 3", "IniStart.LoadGameInfo", "IniStart.LoadGame 0");
+            Assert.Equal(2, s.S<GOR>().iPlayerCountryID[0]);
         }
     }
 
@@ -193,6 +198,20 @@ public class JobTests
             float x = map.fMapX;
             s.Run("drag 108 0");
             Assert.Equal(x - 100f / 3, map.fMapX, 1);
+            // A pinch while the first finger moves 300 pixels, then one finger drags on 108.
+            EvenMapUnit unit = s.S<EvenMapUnit>();
+            Vector3 centre = new Vector3(960, 540, 0);
+            Input.mousePosition = centre;
+            unit.OnMouseDown();
+            Input.touches.Add(new Touch { position = centre, phase = TouchPhase.Moved });
+            Input.touches.Add(new Touch { position = centre + new Vector3(200, 0, 0), phase = TouchPhase.Began });
+            Input.mousePosition = centre + new Vector3(300, 0, 0);
+            unit.OnMouseDrag();
+            Input.touches.Clear();
+            x = map.fMapX;
+            Input.mousePosition = centre + new Vector3(408, 0, 0);
+            unit.OnMouseDrag();
+            Assert.Equal(x - 100f / 3, map.fMapX, 1);
             s.Run("MAP.PosMapArea 5");
             Assert.Equal(8588.525f, map.fMapX);
             s.Run("MAP.CCityPosPlayer");
@@ -203,6 +222,8 @@ public class JobTests
             Assert.True(map.goMapBigColoer.activeSelf);
             Assert.Equal(0.31f, map.MapLand.SelectMany(g => Enumerable.Range(0, g.transform.childCount).Select(g.transform.GetChild))
                 .First(t => t.name == "2").GetComponent<SpriteRenderer>().color.a);
+            s.Sql("UPDATE Map_Mode0 SET CountryID = 10 WHERE CountryID = 2");
+            Assert.DoesNotContain("error", s.Run("MAP.CCityPosPlayer"));
         }
     }
 
@@ -276,8 +297,13 @@ public class JobTests
     {
         using (var s = new Session(3).Campaign("France"))
         {
+            // Without an alliance, a dominion's city is still no target.
+            s.Sql("UPDATE Country_Mode0 SET Alliance = 0 WHERE CountryID = 2; UPDATE Country_Mode0 SET Dominions = 2 WHERE CountryID = 32");
+            s.Run("click A1", "click 211");
+            Assert.NotEqual(2, s.S<GOR>().iArmyActType);
+            Assert.False(s.S<GOR>().btn_actEditClickTrue.activeSelf);
             long before = s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 110");
-            s.Run("click A1", "click 110");
+            s.Run("MAP.ActEditQuit", "click A1", "click 110");
             Assert.Equal(2, s.S<GOR>().iArmyActType);
             s.Run("GUIArmyAct.ExeClick");
             Assert.True(s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 110") < before);
@@ -394,12 +420,24 @@ public class JobTests
             Assert.Equal(2, PlayerPrefs.GetInt("PlayerCredit0", 0));
             s.Run("GUIAlliance.ShowCAlliance", "GUIAlliance.AllianceJoin 0", "GUIMsgSelect.ButtonTrue");
             Assert.Equal(3, s.Long("SELECT Alliance FROM Map_Mode0 WHERE CityID = 14"));
-            s.Run("GUIAlliance.AllianceInvitation", "click GUIListItem.ui_goCountryListAI_main/#0/11");
+            s.Run("GUIAlliance.AllianceInvitation");
+            Transform row = s.S<GUIListItem>().ui_goCountryListAI_main.transform.GetChild(0);
+            double soldiers = double.Parse(row.GetChild(9).GetComponent<Text>().text);
+            // A field army of each side's own weapon counts: the United States' infantry, France's tanks.
+            s.Sql("INSERT INTO MapArmy_Mode0 (x_axis, y_axis, CountryID, CityID, ArmamentID, Number, Action) VALUES (4000, 5000, 4, 0, 3, 100000, 0), (8400, 6480, 2, 20, 10, 1000000, 0)");
+            s.Run("GUIAlliance.AllianceInvitation");
+            row = s.S<GUIListItem>().ui_goCountryListAI_main.transform.GetChild(0);
+            Assert.Equal(soldiers + 1, double.Parse(row.GetChild(9).GetComponent<Text>().text), 2);
+            Assert.Equal("21%", row.GetChild(10).GetComponent<Text>().text);
+            s.Run("click GUIListItem.ui_goCountryListAI_main/#0/11");
             Assert.Equal("Send an envoy? A refused country waits five years.", s.S<GOR>().text_msgSelect.text);
             s.Run("GUIMsgSelect.ButtonTrue", "EvenPublicAnim.AnimExe");
             int invited = s.S<GUIListItem>().iAInviteCountryID[0];
             Assert.True(s.Long("SELECT Alliance FROM Country_Mode0 WHERE CountryID = " + invited) == 3
                 || s.Long("SELECT Relation FROM Country_Mode0 WHERE CountryID = " + invited) == 1914);
+            s.Sql("UPDATE Country_Mode0 SET Alliance = CountryID - 8 WHERE CountryID BETWEEN 11 AND 16");
+            Assert.DoesNotContain("error", s.Run("GUIAlliance.ShowAlliance"));
+            Assert.All(s.S<GUIAlliance>().goAlliances, g => Assert.True(g.activeSelf));
         }
     }
 
@@ -434,6 +472,8 @@ public class JobTests
                 "set GUIColony.dropdown_enemyRegion " + s.Index(c.dropdown_enemyRegion, "German Empire"), "GUIColony.SetEnemyRegion");
             Assert.Equal(10, s.Long("SELECT EnemyRegion FROM Country_Mode0 WHERE CountryID = 75"));
             Assert.Equal(5, s.Long("SELECT Policy FROM Country_Mode0 WHERE CountryID = 75"));
+            s.Run("set GUIColony.dropdown_country " + s.Index(c.dropdown_country, "Madagascar"), "GUIColony.SetEnemyRegion");
+            Assert.Equal(0, s.Long("SELECT EnemyRegion FROM Country_Mode0 WHERE CountryID = 81"));
         }
     }
 
@@ -466,6 +506,9 @@ public class JobTests
             Assert.False(g.goGlobalDomain.activeSelf);
             s.Run("GUIGlobalMap.ShowGlobalDomain", "wait 1");
             Assert.Equal("Triple Entente", g.text_countryName[0].text);
+            s.Sql("UPDATE Country_Mode0 SET Alliance = CountryID - 8 WHERE CountryID BETWEEN 11 AND 16");
+            Assert.DoesNotContain("error", s.Run("GUIGlobalMap.ShowGlobalDomain", "wait 1"));
+            Assert.Equal(s.Scalar("SELECT Name0 FROM Alliance WHERE ID = 5"), g.text_countryName[4].text);
         }
     }
 
@@ -495,6 +538,7 @@ public class JobTests
             s.Run("AIOperation.Operation", "wait 30");
             Assert.True(s.S<GOR>().goRewardedADBtn.activeSelf);
             long money = s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2");
+            GoogleMobileAds.Api.RewardBasedVideoAd.failNextLoad = true; // the reload after the video finds no ad
             Assert.Contains("> ad rewarded video rewarded", s.Run("ADUnity.ShowRewardedADBtn"));
             Assert.Equal(money + 15000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
             Assert.True(s.S<GUITextGroup>().goTextPanelAD[1].activeSelf);

@@ -139,6 +139,50 @@ public class RuleTests
             Assert.Equal(1, s.Long("SELECT count(*) FROM MapArmy_Mode0 WHERE ArmamentID = 26 AND Number = 600 AND TID0 = 3 AND TNum0 = 500 AND TID1 = 10 AND TNum1 = 100"));
             Assert.Equal(army - 500, s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 20"));
             Assert.Equal(armor - 100, s.Long("SELECT Armor FROM Map_Mode0 WHERE CityID = 20"));
+            // In another city, the two weapons unticked and ticked again: the armour row starts at
+            // that city's 100, the value its slider still held.
+            s.Sql("UPDATE Map_Mode0 SET Armor = 100 WHERE CityID = 19");
+            s.Run("click 19", "GUIMapBuild.ToggleArmyTransportAdd 1", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 1");
+            Assert.Equal("Total：" + (s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 19") + 100), s.S<GUIMapBuild>().text_TransportTotalNumber.text);
+        }
+    }
+
+    [Fact]
+    public void TheAiTakesACityWithItsSurvivorsAloneAndDropsATargetItHolds()
+    {
+        using (var s = new Session().Campaign("France"))
+        {
+            // Ten Dutch militia (and one far away) against Luxembourg's one cavalry; Spain sent against its own city.
+            s.Sql("UPDATE Map_Mode0 SET Army = 0, Armor = 1, Fighter = 0, Warship = 0, Submarine = 0, Recruit = 0 WHERE CityID = 211" +
+                "; UPDATE Country_Mode0 SET Policy = 5, Enemy1 = 211 WHERE CountryID = 9" +
+                "; INSERT INTO MapArmy_Mode0 (x_axis, y_axis, CountryID, CityID, ArmamentID, Number, Action) SELECT x_axis + 10, y_axis + 10, 9, 211, 1, 10, 0 FROM Map_Mode0 WHERE CityID = 211" +
+                "; INSERT INTO MapArmy_Mode0 (x_axis, y_axis, CountryID, CityID, ArmamentID, Number, Action) VALUES (13000, 4000, 9, 0, 1, 1, 0)" +
+                "; UPDATE Country_Mode0 SET Policy = 5, Enemy2 = (SELECT min(CityID) FROM Map_Mode0 WHERE CountryID = 7) WHERE CountryID = 7");
+            s.Run("AIOperation.Operation", "wait 30");
+            Assert.Equal(9, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
+            Assert.Equal(0, s.Long("SELECT Armor FROM Map_Mode0 WHERE CityID = 211"));
+            Assert.InRange(s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 211"), 0, 9);
+            long target = s.Long("SELECT Enemy1 FROM Country_Mode0 WHERE CountryID = 7");
+            Assert.True(target != 0 && s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = " + target) != 7);
+        }
+    }
+
+    [Fact]
+    public void NamesShownReversedFindTheirCityAndCountryAgain()
+    {
+        using (var s = new Session())
+        {
+            s.Run("set IniStart.dropdown_language 7");
+            s.Campaign("ecnarF");
+            GUIMilCommand m = s.S<GUIMilCommand>();
+            s.Run("GUIMilCommand.IniData");
+            s.Run("set GUIMilCommand.dropdown1[4] " + s.Index(m.dropdown1[4], "nudreV"));
+            Assert.Equal(1, s.Long("SELECT Concentrate FROM Map_Mode0 WHERE CityID = 20"));
+            GUIColony c = s.S<GUIColony>();
+            s.Run("GUIColony.RegionList");
+            s.Run("set GUIColony.dropdown_country " + s.Index(c.dropdown_country, "aireglA"),
+                "set GUIColony.dropdown_enemyRegion " + s.Index(c.dropdown_enemyRegion, "eripmE namreG"), "GUIColony.SetEnemyRegion");
+            Assert.Equal(10, s.Long("SELECT EnemyRegion FROM Country_Mode0 WHERE CountryID = 75"));
         }
     }
 

@@ -1,7 +1,7 @@
 // Stand-ins for Unity Ads (UnityEngine.Advertisements) and Google Mobile Ads (GoogleMobileAds.Api).
 // No ad network is reached: once initialised an ad is ready, and showing one completes at once
 // (on the next frame, after the caller has attached its handlers). A test may make the next show
-// fail or be skipped.
+// fail or be skipped, or the next load fail.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -78,15 +78,20 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
-        // Set by a test: the next show fails to load instead of rewarding.
-        public static bool failNext;
+        // Set by a test: the next show fails to load instead of rewarding; the next load fails (no fill).
+        public static bool failNext, failNextLoad;
         public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
         bool loaded;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request, string adUnitId) { loaded = true; }
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = !failNextLoad;
+            if (failNextLoad) Time.Schedule(0, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
+            failNextLoad = false;
+        }
         public bool IsLoaded() => loaded;
 
         public void Show()
@@ -103,6 +108,6 @@ namespace GoogleMobileAds.Api
             });
         }
 
-        public static void Reset() { Instance = new RewardBasedVideoAd(); failNext = false; }
+        public static void Reset() { Instance = new RewardBasedVideoAd(); failNext = failNextLoad = false; }
     }
 }
