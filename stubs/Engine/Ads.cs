@@ -89,7 +89,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = !failNextLoad;
-            if (failNextLoad) Time.Schedule(0, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
+            if (!loaded) Time.Schedule(0, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
             failNextLoad = false;
         }
         public bool IsLoaded() => loaded;
