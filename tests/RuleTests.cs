@@ -35,7 +35,7 @@ public class RuleTests
         {
             s.Sql("UPDATE Map_Mode0 SET Army = 1, Armor = 0, Fighter = 0, Warship = 0, Submarine = 0 WHERE CityID = 211");
             s.Run("click A1", "click 211", "GUIArmyAct.ExeClick");
-            Assert.Equal("The city is taken!", s.S<GOR>().text_msg.text);
+            Assert.Equal("The city is taken!", s.Script<GOR>().text_msg.text);
             Assert.Equal(2, s.Long("SELECT CountryID FROM Map_Mode0 WHERE CityID = 211"));
             Assert.Equal(0, s.Long("SELECT count(*) FROM Country_Mode0 WHERE CountryID = 32"));
         }
@@ -66,16 +66,16 @@ public class RuleTests
         {
             s.Sql("DELETE FROM Country_Mode0 WHERE CountryID = 2");
             s.Run("AIOperation.Operation");
-            Assert.True(s.S<GOR>().ui_gameOver.activeSelf);
-            Assert.False(s.S<GOR>().ui_msgPolicyInfo.activeSelf);
+            Assert.True(s.Script<GOR>().ui_gameOver.activeSelf);
+            Assert.False(s.Script<GOR>().ui_msgPolicyInfo.activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("PlayerCountryID0", -1));
         }
         using (var s = new Session().Campaign("France"))
         {
             s.Sql("DELETE FROM Country_Mode0 WHERE Alliance != 1");
             s.Run("AIOperation.Operation");
-            Assert.True(s.S<GOR>().ui_gameWin.activeSelf);
-            Assert.False(s.S<GOR>().ui_gameOver.activeSelf);
+            Assert.True(s.Script<GOR>().ui_gameWin.activeSelf);
+            Assert.False(s.Script<GOR>().ui_gameOver.activeSelf);
         }
     }
 
@@ -98,7 +98,7 @@ public class RuleTests
     {
         using (var s = new Session().Campaign("France"))
         {
-            GOR gor = s.S<GOR>();
+            GOR gor = s.Script<GOR>();
             s.Run("click A1", "dblclick 8728.7 6506.75");
             Assert.Equal("Out of range.", gor.text_msg.text);
             Assert.False(gor.btn_actEditDBlclickTrue.activeSelf);
@@ -117,12 +117,12 @@ public class RuleTests
         using (var s = new Session().Campaign("France"))
         {
             s.Run("click A1", "click A5");
-            Assert.Equal("Out of range.", s.S<GOR>().text_msg.text);
-            Assert.Equal(0, s.S<GOR>().iArmyActType);
+            Assert.Equal("Out of range.", s.Script<GOR>().text_msg.text);
+            Assert.Equal(0, s.Script<GOR>().iArmyActType);
             s.Sql("UPDATE MapArmy_Mode0 SET x_axis = 8470, y_axis = 6560 WHERE ID = 7");
             s.Run("MAP.ActEditQuit", "MAP.ReBuildMap", "click A1", "click A7");
-            Assert.Equal(0, s.S<GOR>().iArmyActType);
-            Assert.False(s.S<GOR>().btn_actEditClickTrue.activeSelf);
+            Assert.Equal(0, s.Script<GOR>().iArmyActType);
+            Assert.False(s.Script<GOR>().btn_actEditClickTrue.activeSelf);
         }
     }
 
@@ -134,7 +134,7 @@ public class RuleTests
             long army = s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 20"), armor = s.Long("SELECT Armor FROM Map_Mode0 WHERE CityID = 20");
             s.Run("click 20", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 1",
                 "set GUIMapBuild.slider_TransportArmamet[0] 500", "set GUIMapBuild.slider_TransportArmamet[1] 100");
-            Assert.Equal("Total：600", s.S<GUIMapBuild>().text_TransportTotalNumber.text);
+            Assert.Equal("Total：600", s.Script<GUIMapBuild>().text_TransportTotalNumber.text);
             s.Run("GUIMapBuild.CityArmyTransportRangeRaderShow", "dblclick 8400 6480", "GUIArmyAct.ExeDblclick");
             Assert.Equal(1, s.Long("SELECT count(*) FROM MapArmy_Mode0 WHERE ArmamentID = 26 AND Number = 600 AND TID0 = 3 AND TNum0 = 500 AND TID1 = 10 AND TNum1 = 100"));
             Assert.Equal(army - 500, s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 20"));
@@ -143,7 +143,7 @@ public class RuleTests
             // that city's 100, the value its slider still held.
             s.Sql("UPDATE Map_Mode0 SET Armor = 100 WHERE CityID = 19");
             s.Run("click 19", "GUIMapBuild.ToggleArmyTransportAdd 1", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 0", "GUIMapBuild.ToggleArmyTransportAdd 1");
-            Assert.Equal("Total：" + (s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 19") + 100), s.S<GUIMapBuild>().text_TransportTotalNumber.text);
+            Assert.Equal("Total：" + (s.Long("SELECT Army FROM Map_Mode0 WHERE CityID = 19") + 100), s.Script<GUIMapBuild>().text_TransportTotalNumber.text);
         }
     }
 
@@ -174,11 +174,11 @@ public class RuleTests
         {
             s.Run("set IniStart.dropdown_language 7");
             s.Campaign("ecnarF");
-            GUIMilCommand m = s.S<GUIMilCommand>();
+            GUIMilCommand m = s.Script<GUIMilCommand>();
             s.Run("GUIMilCommand.IniData");
             s.Run("set GUIMilCommand.dropdown1[4] " + s.Index(m.dropdown1[4], "nudreV"));
             Assert.Equal(1, s.Long("SELECT Concentrate FROM Map_Mode0 WHERE CityID = 20"));
-            GUIColony c = s.S<GUIColony>();
+            GUIColony c = s.Script<GUIColony>();
             s.Run("GUIColony.RegionList");
             s.Run("set GUIColony.dropdown_country " + s.Index(c.dropdown_country, "aireglA"),
                 "set GUIColony.dropdown_enemyRegion " + s.Index(c.dropdown_enemyRegion, "eripmE namreG"), "GUIColony.SetEnemyRegion");
@@ -192,7 +192,7 @@ public class RuleTests
         using (var s = new Session(0))
         {
             s.Run("IniStart.NewGame 1");
-            s.Run("set IniStart.dropdown_country " + s.Index(s.S<IniStart>().dropdown_country, "Luxembourg"), "IniStart.NewData");
+            s.Run("set IniStart.dropdown_country " + s.Index(s.Script<IniStart>().dropdown_country, "Luxembourg"), "IniStart.NewData");
             Assert.Equal(32, s.Long("SELECT CountryID FROM Map_Mode1 WHERE CityID = 271"));
         }
         using (var s = new Session(120))
@@ -208,12 +208,12 @@ public class RuleTests
         using (var s = new Session())
         {
             s.HotSeat("France", "German Empire", "Serbia").Run("AIOperation.Operation");
-            Assert.Equal(10, s.S<GOR>().iPlayerCountryID[0]);
-            Assert.Equal("German Empire", s.S<IniMain>().text_hotSeatPlayerCountryName.text);
+            Assert.Equal(10, s.Script<GOR>().iPlayerCountryID[0]);
+            Assert.Equal("German Empire", s.Script<IniMain>().text_hotSeatPlayerCountryName.text);
             s.Run("AIOperation.Operation");
-            Assert.Equal(19, s.S<GOR>().iPlayerCountryID[0]);
+            Assert.Equal(19, s.Script<GOR>().iPlayerCountryID[0]);
             s.Run("AIOperation.Operation", "wait 30");
-            Assert.Equal(2, s.S<GOR>().iPlayerCountryID[0]);
+            Assert.Equal(2, s.Script<GOR>().iPlayerCountryID[0]);
             Assert.Equal("1914-02-01", s.Scalar("SELECT Date FROM System WHERE ModeID = 3"));
         }
     }
@@ -226,11 +226,11 @@ public class RuleTests
             PlayerPrefs.SetInt("ADStatus", 2);
             PlayerPrefs.SetString("ADBuyeDateTime", DateTime.Now.AddDays(-2).ToString());
             s.Restart();
-            Assert.True(s.S<IniStart>().ui_ADBuyedWeek.activeSelf);
+            Assert.True(s.Script<IniStart>().ui_ADBuyedWeek.activeSelf);
             Assert.Equal(2, PlayerPrefs.GetInt("ADStatus", 0));
             PlayerPrefs.SetString("ADBuyeDateTime", DateTime.Now.AddDays(-8).ToString());
             s.Restart();
-            Assert.False(s.S<IniStart>().ui_ADBuyedWeek.activeSelf);
+            Assert.False(s.Script<IniStart>().ui_ADBuyedWeek.activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("ADStatus", 2));
         }
     }
@@ -252,7 +252,7 @@ public class RuleTests
             GoogleMobileAds.Api.RewardBasedVideoAd.failNext = true;
             s.Run("ADGoogle.ShowRewardAD", "wait 0");
             Assert.Equal(money + 2000, s.Long("SELECT Money FROM Country_Mode0 WHERE CountryID = 2"));
-            Assert.True(s.S<GUITextGroup>().goTextPanelAD[0].activeSelf);
+            Assert.True(s.Script<GUITextGroup>().goTextPanelAD[0].activeSelf);
         }
     }
 
@@ -264,8 +264,8 @@ public class RuleTests
             s.Sql("UPDATE System SET Date = '1914-12-01' WHERE ModeID = 0");
             s.Run("AIOperation.Operation", "wait 30");
             Assert.Equal("1915-01-01", s.Scalar("SELECT Date FROM System WHERE ModeID = 0"));
-            Assert.Equal("1915 - 01", s.S<GOR>().text_playerDate.text);
-            Assert.True(s.S<GOR>().goRewardedADBtn.activeSelf);
+            Assert.Equal("1915 - 01", s.Script<GOR>().text_playerDate.text);
+            Assert.True(s.Script<GOR>().goRewardedADBtn.activeSelf);
             s.Sql("UPDATE System SET Date = '1915-03-01' WHERE ModeID = 0");
             Assert.Contains("> ad video Finished", s.Run("AIOperation.Operation", "wait 30"));
         }

@@ -33,7 +33,7 @@ public sealed class Session : IDisposable
         return output.ToString().Substring(start);
     }
 
-    public T S<T>() where T : MonoBehaviour => Host.Script<T>();
+    public T Script<T>() where T : MonoBehaviour => Host.Script<T>();
 
     // The dropdown index of a country in the Start scene's lists.
     public int Index(UnityEngine.UI.Dropdown d, string name) => d.options.FindIndex(o => o.text == name);
@@ -42,7 +42,7 @@ public sealed class Session : IDisposable
     public Session Campaign(string country)
     {
         Run("IniStart.NewGame 0");
-        Run("set IniStart.dropdown_country " + Index(S<IniStart>().dropdown_country, country), "IniStart.NewData");
+        Run("set IniStart.dropdown_country " + Index(Script<IniStart>().dropdown_country, country), "IniStart.NewData");
         Assert.True(Host.Scene == "Main", output.ToString());
         return this;
     }
@@ -52,7 +52,7 @@ public sealed class Session : IDisposable
     {
         Run("IniStart.NewGame 3");
         for (int i = 0; i < 3; i++)
-            Run("set IniStart.dropdown_countryHS[" + i + "] " + Index(S<IniStart>().dropdown_countryHS[i], countries[i]));
+            Run("set IniStart.dropdown_countryHS[" + i + "] " + Index(Script<IniStart>().dropdown_countryHS[i], countries[i]));
         Run("IniStart.NewHotSeatGame");
         Assert.True(Host.Scene == "Main", output.ToString());
         return this;
