@@ -208,32 +208,32 @@ public class AIOperation : MonoBehaviour
 					// The share is split evenly among concentration cities; e.g. army 1000 with 2
 					// such cities adds 125 to each and takes 250 from the source. Truncation can
 					// lose a few units.
-					GOR.ISE.DBCN("UPDATE Map_update SET Army = Army+" + (long)((double)army * 0.25 / (double)concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
-					GOR.ISE.DBCN("UPDATE Map_update SET Army = Army-" + (long)((double)army * 0.25) + " Where  CityID = " + cityID);
+					GOR.ISE.DBCN("UPDATE Map_update SET Army = Army+" + (long)(army * 0.25 / concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
+					GOR.ISE.DBCN("UPDATE Map_update SET Army = Army-" + (long)(army * 0.25) + " Where  CityID = " + cityID);
 				}
 				int armor = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Armor"));
 				if (armor > 0 || armor < 10000000)
 				{
-					GOR.ISE.DBCN("UPDATE Map_update SET Armor = Armor+" + (long)((double)armor * 0.35 / (double)concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
-					GOR.ISE.DBCN("UPDATE Map_update SET Armor = Armor-" + (long)((double)armor * 0.35) + " Where  CityID = " + cityID);
+					GOR.ISE.DBCN("UPDATE Map_update SET Armor = Armor+" + (long)(armor * 0.35 / concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
+					GOR.ISE.DBCN("UPDATE Map_update SET Armor = Armor-" + (long)(armor * 0.35) + " Where  CityID = " + cityID);
 				}
 				int fighter = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Fighter"));
 				if (fighter > 0 || fighter < 10000000)
 				{
-					GOR.ISE.DBCN("UPDATE Map_update SET Fighter = Fighter+" + (long)((double)fighter * 0.8 / (double)concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
-					GOR.ISE.DBCN("UPDATE Map_update SET Fighter = Fighter-" + (long)((double)fighter * 0.8) + " Where  CityID = " + cityID);
+					GOR.ISE.DBCN("UPDATE Map_update SET Fighter = Fighter+" + (long)(fighter * 0.8 / concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
+					GOR.ISE.DBCN("UPDATE Map_update SET Fighter = Fighter-" + (long)(fighter * 0.8) + " Where  CityID = " + cityID);
 				}
 				int warship = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Warship"));
 				if (warship > 0 || warship < 1000000)
 				{
-					GOR.ISE.DBCN("UPDATE Map_update SET Warship = Warship+" + (long)((double)warship * 0.5 / (double)concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
-					GOR.ISE.DBCN("UPDATE Map_update SET Warship = Warship-" + (long)((double)warship * 0.5) + " Where  CityID = " + cityID);
+					GOR.ISE.DBCN("UPDATE Map_update SET Warship = Warship+" + (long)(warship * 0.5 / concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
+					GOR.ISE.DBCN("UPDATE Map_update SET Warship = Warship-" + (long)(warship * 0.5) + " Where  CityID = " + cityID);
 				}
 				int submarine = GOR.ISE.dbReader3.GetInt32(GOR.ISE.dbReader3.GetOrdinal("Submarine"));
 				if (submarine > 0 || submarine < 1000000)
 				{
-					GOR.ISE.DBCN("UPDATE Map_update SET Submarine = Submarine+" + (long)((double)submarine * 0.5 / (double)concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
-					GOR.ISE.DBCN("UPDATE Map_update SET Submarine = Submarine-" + (long)((double)submarine * 0.5) + " Where  CityID = " + cityID);
+					GOR.ISE.DBCN("UPDATE Map_update SET Submarine = Submarine+" + (long)(submarine * 0.5 / concentrateCount) + " Where CountryID= " + GOR.iPlayerCountryID[j] + " and Area = " + area + " and Concentrate=1");
+					GOR.ISE.DBCN("UPDATE Map_update SET Submarine = Submarine-" + (long)(submarine * 0.5) + " Where  CityID = " + cityID);
 				}
 			}
 		}

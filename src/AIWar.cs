@@ -396,7 +396,7 @@ public class AIWar : MonoBehaviour
 							// Attacker losses grow with the ratio of defender to attacker
 							// strength. Random.Range with int arguments excludes the upper bound,
 							// so a roll of 0 means no losses.
-							double pubVariety_AA = ArmyNumber * ((double)EArmyATK / (double)ArmyATK) / 10 * Random.Range (0, GOR.CFR.iLowAttackArmyRange);
+							double pubVariety_AA = ArmyNumber * ((double)EArmyATK / ArmyATK) / 10 * Random.Range (0, GOR.CFR.iLowAttackArmyRange);
 							long iCA = GOR.iCityArmysNum [0] + GOR.iCityArmysNum [1] + GOR.iCityArmysNum [2] + GOR.iCityArmysNum [3] + GOR.iCityArmysNum [4];
 							double pubVariety_BA = 1;
 							for (int i = 0; i < 5; i++) {	
@@ -404,7 +404,7 @@ public class AIWar : MonoBehaviour
 								// Defender losses per service are capped at that service's troop
 								// count. pubVariety_BA is their total and is compared with the
 								// city's total garrison to decide whether the city is captured.
-								GOR.publicIntArray [i] = GOR.iCityArmysNum [i] * ((double)ArmyATK / (double)EArmyATK) / GOR.CFR.iCityArmsDefense [i] * Random.Range (0, GOR.CFR.iHighAttackRange);
+								GOR.publicIntArray [i] = GOR.iCityArmysNum [i] * ((double)ArmyATK / EArmyATK) / GOR.CFR.iCityArmsDefense [i] * Random.Range (0, GOR.CFR.iHighAttackRange);
 								if (GOR.publicIntArray [i] > GOR.iCityArmysNum [i]) {
 									GOR.publicIntArray [i] = GOR.iCityArmysNum [i];
 								}

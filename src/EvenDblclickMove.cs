@@ -43,7 +43,7 @@ public class EvenDblclickMove : MonoBehaviour
 	{
 		Vector3 vMapPos = new Vector3(this.GOR.MAP.fMapX, this.GOR.MAP.fMapY, 0f);
 		Vector3 vWorldMouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		Vector3 vOffset = new Vector3(vWorldMouse.x * 100f / (float)this.GOR.MAP.iScale, vWorldMouse.y * 100f / (float)this.GOR.MAP.iScale, 0f);
+		Vector3 vOffset = new Vector3(vWorldMouse.x * 100f / this.GOR.MAP.iScale, vWorldMouse.y * 100f / this.GOR.MAP.iScale, 0f);
 		Vector3 vTarget = vMapPos + vOffset;
 		// The map wraps horizontally every 16384 units, so range is also measured against copies
 		// shifted one width left and right. Example: a target at x=100 is 16284 units from x=16384
@@ -55,7 +55,7 @@ public class EvenDblclickMove : MonoBehaviour
 		float fDistRight = Vector3.Distance(vTargetRight, vSelectObject) / 100f;
 		// The placement is rejected only when all three distances, each divided by 100, are beyond
 		// fRadeRange.
-		if (!((double)fDist <= (double)this.GOR.fRadeRange) && !((double)fDistLeft <= (double)this.GOR.fRadeRange) && !((double)fDistRight <= (double)this.GOR.fRadeRange))
+		if (!(fDist <= this.GOR.fRadeRange) && !(fDistLeft <= this.GOR.fRadeRange) && !(fDistRight <= this.GOR.fRadeRange))
 		{
 			this.GOR.btn_actEditDBlclickTrue.SetActive(value: false);
 			this.GOR.text_msg.text = this.GOR.SYS.GetReversal(this.GOR.iL, this.GOR.LangSystem.ArmyMNoWay[this.GOR.iL]);
@@ -89,7 +89,7 @@ public class EvenDblclickMove : MonoBehaviour
 		int iUnitRow = this.GOR.MAP.iMapUnit[iUnit] / 8;
 		// Center of the matched tile. The icon is positioned relative to it because it is parented
 		// to that tile's object.
-		Vector3 vUnitCenter = new Vector3((float)(this.GOR.MAP.iMapUnit[iUnit] - iUnitRow * 8) * 2048f + 1024f, (float)iUnitRow * 2048f + 1024f, 0f);
+		Vector3 vUnitCenter = new Vector3((this.GOR.MAP.iMapUnit[iUnit] - iUnitRow * 8) * 2048f + 1024f, iUnitRow * 2048f + 1024f, 0f);
 		Vector3 vLocal = vTarget - vUnitCenter;
 		this.GOR.POL.iSetPoolType = 1;
 		this.ipool = this.GOR.POL.iGetPoolNum(this.GOR.POL.poolArmyIcon, this.GOR.pre_spriteArmy);

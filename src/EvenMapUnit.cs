@@ -84,8 +84,8 @@ public partial class EvenMapUnit : MonoBehaviour
 		// Movements of 0.05 world units or less are ignored, so a click is not treated as a drag.
 		if (!(Vector2.Distance(this.vMouseDownPos, this.vMousePos) <= 0.05f))
 		{
-			this.MAP.fMapX = this.MAP.fMapX + this.vMouseCount.x * 100f / (float)this.MAP.iScale;
-			this.MAP.fMapY = this.MAP.fMapY + this.vMouseCount.y * 100f / (float)this.MAP.iScale;
+			this.MAP.fMapX = this.MAP.fMapX + this.vMouseCount.x * 100f / this.MAP.iScale;
+			this.MAP.fMapY = this.MAP.fMapY + this.vMouseCount.y * 100f / this.MAP.iScale;
 			for (int i = 0; i < 4; i++)
 			{
 				// The value 999 marks an unused tile slot.
@@ -100,25 +100,25 @@ public partial class EvenMapUnit : MonoBehaviour
 			}
 			// fMapY is kept within 501..11787, and the tile rows are snapped to match, so the map
 			// cannot be dragged past its top or bottom.
-			if ((double)this.MAP.fMapY < 500.0)
+			if (this.MAP.fMapY < 500.0)
 			{
 				this.MAP.fMapY = 501f;
 				for (int j = 0; j < 4; j++)
 				{
 					if (this.MAP.iMapUnit[j] != 999)
 					{
-						this.MAP.go_mapUnit[j].transform.position = new Vector3(this.MAP.go_mapUnit[j].transform.position.x, (1024f * (float)this.MAP.iScale - 501f) / 100f);
+						this.MAP.go_mapUnit[j].transform.position = new Vector3(this.MAP.go_mapUnit[j].transform.position.x, (1024f * this.MAP.iScale - 501f) / 100f);
 					}
 				}
 			}
-			else if ((double)this.MAP.fMapY > 11788.0)
+			else if (this.MAP.fMapY > 11788.0)
 			{
 				this.MAP.fMapY = 11787f;
 				for (int k = 0; k < 4; k++)
 				{
 					if (this.MAP.iMapUnit[k] != 999)
 					{
-						this.MAP.go_mapUnit[k].transform.position = new Vector3(this.MAP.go_mapUnit[k].transform.position.x, (0f - (1024f * (float)this.MAP.iScale - 501f)) / 100f);
+						this.MAP.go_mapUnit[k].transform.position = new Vector3(this.MAP.go_mapUnit[k].transform.position.x, (0f - (1024f * this.MAP.iScale - 501f)) / 100f);
 					}
 				}
 			}

@@ -124,7 +124,7 @@ public class GUIAlliance : MonoBehaviour
 		GOR.ISE.DBCS("SELECT Alliance FROM Country_Mode"+GOR.iGameMode+" where CountryID="+GOR.iPlayerCountryID[0]);
 		if(System.Convert.ToInt16(GOR.ISE.sqlObj)==0)
 		{
-			int iTempHI=(int)GOR.iPlayerCredit[0];
+			int iTempHI=GOR.iPlayerCredit[0];
 			if(iTempHI>0)
 			{
 				GOR.GUIMsgSelect.iAlliance=iAlliance[a];

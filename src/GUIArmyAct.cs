@@ -140,7 +140,7 @@ GOR.ISE.DBCN("UPDATE Map_Mode"+GOR.iGameMode+" SET "+sSelectArmyServices+"="+sSe
               float p = 1;
               int TNum = tn[0]+tn[1]+tn[2]+tn[3]+tn[4];
               if(GOR.iSelectArmyNum != TNum){
-               p = (float)GOR.iSelectArmyNum/(float)TNum;
+               p = (float)GOR.iSelectArmyNum/TNum;
                }
               for(int i=0;i<5;i++)
      {
@@ -163,7 +163,7 @@ public void ArmyAttackCity(){
 	double rSelectArmyLoass;
 	// Attacker loss is its size times the defender/attacker power ratio, divided by 10, times a
 	// random factor from 0 up to iLowAttackArmyRange. A roll of 0 means no loss.
-	rSelectArmyLoass = GOR.iSelectArmyNum * ((double)GOR.iBeSelectArmyPower/(double)GOR.iSelectArmyPower)/10 *  UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);	
+	rSelectArmyLoass = GOR.iSelectArmyNum * ((double)GOR.iBeSelectArmyPower/GOR.iSelectArmyPower)/10 *  UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);	
 	long iBeSelectArmyNum = GOR.iCityArmysNum[0]+GOR.iCityArmysNum[1]+GOR.iCityArmysNum[2]+GOR.iCityArmysNum[3]+GOR.iCityArmysNum[4];
 	// This starts at 1, not 0, so the displayed defender loss is one above the sum of the
 	// per-service losses. It is never 0, so the defender branch below always runs.
@@ -172,7 +172,7 @@ public void ArmyAttackCity(){
 	 GOR.publicIntArray[i] = 0;
 	 // Each city service loses in proportion to the attacker/defender power ratio and inversely to
 	 // that service's defense value. The loss is capped at the service's current size.
-	 GOR.publicIntArray[i] = GOR.iCityArmysNum[i] * ((double)GOR.iSelectArmyPower/(double)GOR.iBeSelectArmyPower)/GOR.CFR.iCityArmsDefense[i] * UnityEngine.Random.Range(0,GOR.CFR.iHighAttackRange);
+	 GOR.publicIntArray[i] = GOR.iCityArmysNum[i] * ((double)GOR.iSelectArmyPower/GOR.iBeSelectArmyPower)/GOR.CFR.iCityArmsDefense[i] * UnityEngine.Random.Range(0,GOR.CFR.iHighAttackRange);
 	  if(GOR.publicIntArray[i]>GOR.iCityArmysNum[i]){
 	    GOR.publicIntArray[i] = GOR.iCityArmysNum[i];
 	  }
@@ -276,12 +276,12 @@ public void ArmyAttackCity(){
 
 public void ArmyAttackArmy(){
    StarAttackParticle(GOR.vBeSelectArmy,GOR.goSelectObject.transform.parent.transform);
-	double rSelectArmyLoass = GOR.iSelectArmyNum * ((double)GOR.iBeSelectArmyPower/(double)GOR.iSelectArmyPower)/10 *  UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);
+	double rSelectArmyLoass = GOR.iSelectArmyNum * ((double)GOR.iBeSelectArmyPower/GOR.iSelectArmyPower)/10 *  UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);
 	double rBeSelectArmyLoass;
 	// An empty defending army is treated as size 1 so the loss formula still gives a nonzero
 	// result.
 	if(GOR.iCityArmysNum[0] == 0) { GOR.iCityArmysNum[0] = 1;}
-	rBeSelectArmyLoass = GOR.iCityArmysNum[0] * ((double)GOR.iSelectArmyPower/(double)GOR.iBeSelectArmyPower)/10 * UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);
+	rBeSelectArmyLoass = GOR.iCityArmysNum[0] * ((double)GOR.iSelectArmyPower/GOR.iBeSelectArmyPower)/10 * UnityEngine.Random.Range(0,GOR.CFR.iLowAttackArmyRange);
 	
          for(int i =0;i<4;i++){
 	 if(GOR.MAP.iMapUnit[i] == GOR.iSelectArmyMapUnit){

@@ -12,7 +12,6 @@ public class GUIButtonImage : Image {
     /// object.
     /// </summary>
     public override bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) {
-        var res = ccollider.OverlapPoint(screenPoint);
-        return res;
+        return ccollider.OverlapPoint(screenPoint);
     }
 }
