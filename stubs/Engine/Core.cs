@@ -92,8 +92,7 @@ namespace UnityEngine
             foreach (Component c in components)
             {
                 if (c is Transform) continue;
-                Component cc = c.Copy();
-                copy.Attach(cc);
+                copy.Attach(c.Copy());
             }
             if (parent != null) copy.transform.SetParent(parent, false);
             for (int i = 0; i < transform.childCount; i++)

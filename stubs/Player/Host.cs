@@ -217,7 +217,7 @@ public class Host
             Transform tr = AsObject(v).transform;
             Transform child = Enumerable.Range(0, tr.childCount).Select(tr.GetChild).FirstOrDefault(c => c.name == p);
             if (child == null && int.TryParse(p.TrimStart('#'), out int i) && i < tr.childCount) child = tr.GetChild(i);
-            v = (object)child?.gameObject ?? throw new ArgumentException("no child " + p + " in " + path);
+            v = child?.gameObject ?? throw new ArgumentException("no child " + p + " in " + path);
         }
         return v;
     }
